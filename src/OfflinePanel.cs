@@ -71,10 +71,11 @@ namespace SydaTia.Game
             BigInteger loadlimit = new BigInteger(TDTrunckTable.GetFromWholeDataBy2Index(0, DataClassHandler<PlayerInfo>.data.GetTruckLevel() - 1).load) / 10;
             BigInteger load2limit = new BigInteger(TDTrunckTable.GetFromWholeDataBy2Index(1, DataClassHandler<PlayerInfo>.data.GetSellTruckLevel() - 1).load) / 10;
             BigInteger profit = new BigInteger(TDLevelTable.GetData(DataClassHandler<PlayerInfo>.data.m_Level - 1).grassProfit);
-            // Total profit is the level's own profit plus one row for each unlocked main area.
+            // Total profit is the level's own profit plus each unlocked main area's profit at its
+            // current level row.
             for (int i = 0; i < DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel(); i++)
             {
-                profit += new BigInteger(TDGrassAreaTable.GetFromWholeDataBy2Index(i, TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()[i].m_ItemID).profit);
+                profit += new BigInteger(TDGrassAreaTable.GetFromWholeDataBy2Index(i, TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()[i].GetItemLevel() - 1).profit);
             }
 
             BigInteger min = (loadlimit < load2limit ? loadlimit : load2limit);

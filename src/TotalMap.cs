@@ -160,7 +160,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Gold bonus is min(truck load/10, selling truck load/10, total grass profit) × 480; for
+        /// Gold bonus is min(truck load/10, selling truck load/10, total grass profit at each unlocked
+        /// area's current level) × 480; for
         /// example, loads 500 and 300 give 50 and 30, and a profit of 40 makes min 30, so the bonus
         /// is 14400.
         /// </summary>
@@ -172,7 +173,7 @@ namespace SydaTia.Game
             for (int i = 0; i < DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel(); i++)
             {
                 profir += new BigInteger(TDGrassAreaTable.GetFromWholeDataBy2Index(i,
-                    TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()[i].m_ItemID).profit);
+                    TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()[i].GetItemLevel() - 1).profit);
             }
 
             BigInteger count = (transLimit < transSellLimit) ? transLimit : transSellLimit;
