@@ -1,0 +1,8 @@
+using Qarth;
+
+namespace SydaTia.Game
+{
+    public class WorldUIPanel : AbstractPanel
+    {
+    }
+}
