@@ -99,7 +99,7 @@ namespace SydaTia.Start
         }
 
         // The first name is any object in the scene; the rest is a path below it.
-        private static Transform Find(string path)
+        public static Transform Find(string path)
         {
             string[] parts = path.Split('/', 2);
             foreach (GameObject root in Host.Roots)
