@@ -8,15 +8,15 @@ namespace SydaTia.Game
     // Reads a tab-separated table from Config/<name>.txt next to the program: a header line, then rows.
     internal static class TDTableReader
     {
-        public static List<string[]> Read(string name)
+        public static List<T> Read<T>(string name, Func<string[], T> parse)
         {
             string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Config", name + ".txt"));
-            List<string[]> rows = new List<string[]>();
+            List<T> rows = new List<T>();
             for (int i = 1; i < lines.Length; i++)
             {
                 if (lines[i].Length > 0)
                 {
-                    rows.Add(lines[i].Split('\t'));
+                    rows.Add(parse(lines[i].Split('\t')));
                 }
             }
             return rows;
@@ -54,19 +54,16 @@ namespace SydaTia.Game
             {
                 if (m_DataList == null)
                 {
-                    m_DataList = new List<TDGrassArea>();
-                    foreach (string[] cols in TDTableReader.Read("TDGrassArea"))
+                    m_DataList = TDTableReader.Read("TDGrassArea", cols => new TDGrassArea
                     {
-                        TDGrassArea row = new TDGrassArea();
-                        row.id = int.Parse(cols[0]);
-                        row.level = int.Parse(cols[1]);
-                        row.cost = cols[2];
-                        row.grassValue = cols[3];
-                        row.growthTake = TDTableReader.ParseFloat(cols[4]);
-                        row.speedShow = cols[5];
-                        row.profit = cols[6];
-                        m_DataList.Add(row);
-                    }
+                        id = int.Parse(cols[0]),
+                        level = int.Parse(cols[1]),
+                        cost = cols[2],
+                        grassValue = cols[3],
+                        growthTake = TDTableReader.ParseFloat(cols[4]),
+                        speedShow = cols[5],
+                        profit = cols[6]
+                    });
                 }
                 return m_DataList;
             }
@@ -105,19 +102,16 @@ namespace SydaTia.Game
             {
                 if (m_DataList == null)
                 {
-                    m_DataList = new List<TDTrunck>();
-                    foreach (string[] cols in TDTableReader.Read("TDTrunck"))
+                    m_DataList = TDTableReader.Read("TDTrunck", cols => new TDTrunck
                     {
-                        TDTrunck row = new TDTrunck();
-                        row.group = int.Parse(cols[0]);
-                        row.level = int.Parse(cols[1]);
-                        row.load = cols[2];
-                        row.capacity = TDTableReader.ParseDouble(cols[3]);
-                        row.speed = TDTableReader.ParseDouble(cols[4]);
-                        row.speedShow = cols[5];
-                        row.cost = cols[6];
-                        m_DataList.Add(row);
-                    }
+                        group = int.Parse(cols[0]),
+                        level = int.Parse(cols[1]),
+                        load = cols[2],
+                        capacity = TDTableReader.ParseDouble(cols[3]),
+                        speed = TDTableReader.ParseDouble(cols[4]),
+                        speedShow = cols[5],
+                        cost = cols[6]
+                    });
                 }
                 return m_DataList;
             }
@@ -153,16 +147,13 @@ namespace SydaTia.Game
             {
                 if (m_DataList == null)
                 {
-                    m_DataList = new List<TDLevel>();
-                    foreach (string[] cols in TDTableReader.Read("TDLevel"))
+                    m_DataList = TDTableReader.Read("TDLevel", cols => new TDLevel
                     {
-                        TDLevel row = new TDLevel();
-                        row.level = int.Parse(cols[0]);
-                        row.levelBonus = cols[1];
-                        row.grassProfit = cols[2];
-                        row.exp = TDTableReader.ParseDouble(cols[3]);
-                        m_DataList.Add(row);
-                    }
+                        level = int.Parse(cols[0]),
+                        levelBonus = cols[1],
+                        grassProfit = cols[2],
+                        exp = TDTableReader.ParseDouble(cols[3])
+                    });
                 }
                 return m_DataList;
             }
@@ -198,17 +189,14 @@ namespace SydaTia.Game
             {
                 if (m_DataList == null)
                 {
-                    m_DataList = new List<TDUpgradeItem>();
-                    foreach (string[] cols in TDTableReader.Read("TDUpgradeItem"))
+                    m_DataList = TDTableReader.Read("TDUpgradeItem", cols => new TDUpgradeItem
                     {
-                        TDUpgradeItem row = new TDUpgradeItem();
-                        row.id = int.Parse(cols[0]);
-                        row.key = cols[1];
-                        row.unlockLevel = int.Parse(cols[2]);
-                        row.buttonUpdater = cols[3];
-                        row.adTimes = int.Parse(cols[4]);
-                        m_DataList.Add(row);
-                    }
+                        id = int.Parse(cols[0]),
+                        key = cols[1],
+                        unlockLevel = int.Parse(cols[2]),
+                        buttonUpdater = cols[3],
+                        adTimes = int.Parse(cols[4])
+                    });
                 }
                 return m_DataList;
             }
