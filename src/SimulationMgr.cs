@@ -8,15 +8,9 @@ namespace SydaTia.Game
     /// </summary>
     public class SimulationMgr : TMonoSingleton<SimulationMgr>
     {
-        private int m_SimulateTimerId = -1;
-
         public void StartSimulate()
         {
-            if (m_SimulateTimerId != -1)
-            {
-                return;
-            }
-            m_SimulateTimerId = TMonoSingleton<Timer>.S.Post2Really(OnSimulate, 1, -1);
+            TMonoSingleton<Timer>.S.Post2Really(OnSimulate, 1, -1);
         }
 
         private void OnSimulate(int timerId)
