@@ -70,7 +70,6 @@ namespace UnityEngine
         private static readonly System.Random s_Random = new System.Random();
 
         public static int Range(int min, int max) => s_Random.Next(min, max);
-        public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
     }
 
     public static class Time
