@@ -1,5 +1,6 @@
 // Replacement for DG.Tweening (DOTween): tweens that really interpolate on each frame of the engine
-// stand-in and call OnComplete when done; only the members the game uses.
+// stand-in and call OnComplete when done; only the members the game calls, and LoopType.Restart as
+// the default loop type.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -101,7 +102,7 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = target.localPosition;
             return DOTween.Play(target, duration, t => target.localPosition = Vector3.Lerp(start, endValue, t));

@@ -1,5 +1,6 @@
-// Stand-in for Qarth's BigInteger: a class over System.Numerics.BigInteger with the game's
-// operators; ToString gives plain digits, and JSON stores it as a string of those digits.
+// Stand-in for Qarth's BigInteger: a class over System.Numerics.BigInteger with arithmetic and
+// order comparisons (the game tests no two for equality); ToString gives plain digits, and JSON
+// stores it as a string of those digits.
 using System;
 using System.Globalization;
 using System.Text.Json;
@@ -42,19 +43,6 @@ namespace Qarth
         public static bool operator >(BigInteger a, BigInteger b) { return a.m_Value > b.m_Value; }
         public static bool operator <=(BigInteger a, BigInteger b) { return a.m_Value <= b.m_Value; }
         public static bool operator >=(BigInteger a, BigInteger b) { return a.m_Value >= b.m_Value; }
-        public static bool operator ==(BigInteger a, BigInteger b) { return Equals(a, b); }
-        public static bool operator !=(BigInteger a, BigInteger b) { return !Equals(a, b); }
-
-        public override bool Equals(object obj)
-        {
-            BigInteger other = obj as BigInteger;
-            return !ReferenceEquals(other, null) && other.m_Value == m_Value;
-        }
-
-        public override int GetHashCode()
-        {
-            return m_Value.GetHashCode();
-        }
 
         public override string ToString()
         {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's value types and static helpers (Vector2, Vector3, Color, Mathf, Random, Time,
-// Application, Resources, Debug) and the plain components the game names (Camera, Collider,
-// Renderer, TrailRenderer, Sprite). Nothing is drawn.
+// Application, Resources, Debug), the plain components the game names (Camera, Collider, and
+// TrailRenderer over its base Renderer) and Sprite. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -9,12 +9,6 @@ namespace UnityEngine
     public struct Vector2
     {
         public float x, y;
-
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
     }
 
     public struct Vector3
@@ -36,8 +30,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Color
@@ -75,7 +67,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
     }
 

@@ -70,13 +70,9 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
+        private UnityEvent m_OnClick = new UnityEvent();
 
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick => m_OnClick;
+        public UnityEvent onClick => m_OnClick;
         public Image image => GetComponent<Image>();
     }
 
