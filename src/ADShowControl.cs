@@ -5,11 +5,6 @@ namespace SydaTia.Game
 {
     public class ADShowControl : TSingleton<ADShowControl>
     {
-        public bool IsADInterReady()
-        {
-            return AdsMgr.S.GetAdInterface("Inter0").isAdReady;
-        }
-
         public bool IsADRewardReady()
         {
             return AdsMgr.S.GetAdInterface("Reward0").isAdReady;

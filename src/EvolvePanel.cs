@@ -102,7 +102,7 @@ namespace SydaTia.Game
 
         private void OnADCollectBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 // The reward callback checks the limits again when the ad finishes, so a plot
                 // already at max reborns is not evolved; the panel then stays open.

@@ -105,6 +105,7 @@ namespace SydaTia.Game {
                 return null;
             }
             GameObject roomRoot = GameObject.Instantiate(resObj);
+            loader.Recycle2Cache();
             return roomRoot.GetComponent<GameplayRoot>();
         }
 

@@ -82,6 +82,7 @@ namespace SydaTia.Game
         Tweener m_BonusMoneyTweenr;
         Tweener m_BonusMoneyColorTweenr;
         int m_BonusMoneyid;
+        int m_BonusLoopid;
         bool m_BonusMoneyIsChangeColor;
         protected override void OnUIInit()
         {
@@ -168,6 +169,9 @@ namespace SydaTia.Game
             m_LeftBtn.onClick.RemoveAllListeners();
             m_RightBtn.onClick.RemoveAllListeners();
             m_AudioBtn.onClick.RemoveAllListeners();
+            // The bonus timers stop with the panel; reopening it starts a new bonus loop.
+            TMonoSingleton<Timer>.S.Cancel(m_BonusLoopid);
+            TMonoSingleton<Timer>.S.Cancel(m_BonusMoneyid);
         }
         protected override void OnPanelHideComplete()
         {
@@ -392,6 +396,10 @@ namespace SydaTia.Game
             else
             {
                 m_UpgradeText.text = "Max";
+                // At max level the row for the level below is read, as in OnUIInit, so the cost
+                // comes from this area's row.
+                m_TDGrassArea = TDGrassAreaTable.GetFromWholeDataBy2Index(m_index,
+                   m_upgradeinfo.GetItemLevel() - 1);
             }
             
            
@@ -416,7 +424,7 @@ namespace SydaTia.Game
         }
         void OnADUpgradeBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(() => {
                     // A rewarded ad grants three levels at once, against one level for a gold
@@ -502,7 +510,7 @@ namespace SydaTia.Game
             // The int overload of Random.Range excludes the upper bound, so the bonus appears
             // after 30 to 179.
             int times = UnityEngine.Random.Range(30, 180);
-            TMonoSingleton<Timer>.S.Post2Really(x =>
+            m_BonusLoopid = TMonoSingleton<Timer>.S.Post2Really(x =>
             {
                 ShowBonusMoney();
                 StartCountDown();
@@ -552,13 +560,19 @@ namespace SydaTia.Game
 
         void OnBonusMoneyClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(() => {
                     // The reward is the amount fixed when the bonus was shown, not recomputed at
                     // claim time.
                     DataClassHandler<PlayerInfo>.data.AddGoldCount(m_BonusCount);
                     TMonoSingleton<UIShowControl>.S.ShowRedoublePanel(m_BonusCount, "BonusMoney");
+                    // A bonus claimed before its countdown ends schedules the next one, as the
+                    // countdown would have.
+                    if (m_BonusMoney.gameObject.activeInHierarchy)
+                    {
+                        BonusMoneyLoop();
+                    }
                     HideBonusMoney();
                 }, "BonusMoney", null, "Reward0");
             }

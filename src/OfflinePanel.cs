@@ -87,7 +87,7 @@ namespace SydaTia.Game
 
         void OnADCollectBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(delegate
                 {

@@ -96,12 +96,9 @@ namespace SydaTia.Game
 
         void OnADBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(OnADBtnClickCallBack, "LevelUpReward_" + DataClassHandler<PlayerInfo>.data.m_Level, null, "Reward0");
-                // The amount is read before the ad callback raises the level, so it matches the x5
-                // text set in ShowPage.
-                TMonoSingleton<UIShowControl>.S.ShowRedoublePanel(new BigInteger(TDLevelTable.GetData(DataClassHandler<PlayerInfo>.data.m_Level - 1).levelBonus) * 5, "Levelup_X5");
             }
             else
             {
@@ -110,10 +107,14 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The reward, sound and close happen only when the ad finishes through this callback.
+        /// The redouble panel, reward, sound and close happen only when the ad finishes through
+        /// this callback.
         /// </summary>
         private void OnADBtnClickCallBack()
         {
+            // The amount is read before AddLevel raises the level, so it matches the x5 text set
+            // in ShowPage.
+            TMonoSingleton<UIShowControl>.S.ShowRedoublePanel(new BigInteger(TDLevelTable.GetData(DataClassHandler<PlayerInfo>.data.m_Level - 1).levelBonus) * 5, "Levelup_X5");
             DataClassHandler<PlayerInfo>.data.AddLevel(1, 5);
             TMonoSingleton<AudioMgr>.S.PlaySoundShoot("LevelUp");
             CloseMyself();

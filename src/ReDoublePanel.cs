@@ -56,7 +56,7 @@ namespace SydaTia.Game
 
 		private void OnADCollectBtnClick()
 		{
-			if (TSingleton<ADShowControl>.S.IsADInterReady())
+			if (TSingleton<ADShowControl>.S.IsADRewardReady())
 			{
 				// Gold and sound come only from the ad callback, while the panel starts hiding
 				// right away without waiting for it.

@@ -1,5 +1,6 @@
 namespace SydaTia.Game
 {
+	using System.Globalization;
 	using Qarth;
 	using UnityEngine;
 	using UnityEngine.UI;
@@ -78,7 +79,7 @@ namespace SydaTia.Game
 				case 0:
 					// Scaled by 4 to the power of reborn times: grassValue "2.5" after 2 reborns
 					// shows 40.
-					UpdateText((float.Parse(m_GrassArea.grassValue) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)).ToString(), (float.Parse(m_GrassAreaNext.grassValue) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)).ToString());
+					UpdateText((float.Parse(m_GrassArea.grassValue, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)).ToString(), (float.Parse(m_GrassAreaNext.grassValue, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)).ToString());
 					m_PropertyName.text = "Grass Value";
 					break;
 				case 1:
@@ -92,8 +93,8 @@ namespace SydaTia.Game
 				case 3:
 					// Scaled profit is truncated to long before formatting: "1.5" after 1 reborn
 					// gives 6.
-					var start = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassArea.profit) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
-					var next = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassAreaNext.profit) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
+					var start = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassArea.profit, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
+					var next = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassAreaNext.profit, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
 					m_PropertyName.text = "Grass Profit";
 					UpdateText(start + "/s", next + "/s");
 					break;

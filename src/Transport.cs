@@ -88,7 +88,9 @@ namespace SydaTia.Game
                     new BigInteger(m_truckData.load)).ToString()));
                 Timer.S.Post2Scale(delegate (int V)
                 {
+                    // Stock made during the wait stays in the warehouse once the truck is full.
                     currentCoinMoney = DataClassHandler<PlayerInfo>.data.GetTruckCount();
+                    currentCoinMoney = (currentCoinMoney < maxContainMoney) ? currentCoinMoney : maxContainMoney;
                     DataClassHandler<PlayerInfo>.data.AddTruckCount(-currentCoinMoney);
                     m_wareHouse.SetWareHouseBagActive();
                     UpdateTransportMoney();
@@ -102,8 +104,9 @@ namespace SydaTia.Game
                 UpdateTruckSlider(System.Single.Parse(((maxContainMoney - currentCoinMoney)/new BigInteger(m_truckData.load)).ToString()));
                 Timer.S.Post2Scale(delegate (int V)
                 {
-                    currentCoinMoney = maxContainMoney;
-                    DataClassHandler<PlayerInfo>.data.AddTruckCount(-maxContainMoney);
+                    // A sell truck upgraded during the wait loads no more than the stock.
+                    currentCoinMoney = (maxContainMoney < DataClassHandler<PlayerInfo>.data.GetTruckCount()) ? maxContainMoney : DataClassHandler<PlayerInfo>.data.GetTruckCount();
+                    DataClassHandler<PlayerInfo>.data.AddTruckCount(-currentCoinMoney);
                     UpdateTransportMoney();
                     Back();
                 },

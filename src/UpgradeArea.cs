@@ -1,3 +1,4 @@
+using System.Globalization;
 using DG.Tweening;
 using Qarth;
 using UnityEngine;
@@ -95,8 +96,8 @@ namespace SydaTia.Game
                     // Values scale by 4 to the power of reborn times. For example, grassValue
                     // "2.5" after 2 rebirths gives 2.5 * 16 = 40. The long cast drops any
                     // fraction.
-                    UpdateText(StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassArea.grassValue) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)))),
-                                    StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassAreaNext.grassValue) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)))));
+                    UpdateText(StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassArea.grassValue, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)))),
+                                    StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassAreaNext.grassValue, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes)))));
                     m_PropertyName.text = "Grass Value:";
                     break;
                 case 1:
@@ -110,8 +111,8 @@ namespace SydaTia.Game
                     break;
                 case 3:
                     // Profit uses the same 4^reborn scaling and is shown per second.
-                    var value = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassArea.profit) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
-                    var next = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassAreaNext.profit) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
+                    var value = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassArea.profit, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
+                    var next = StringHelper.FormatBigMoney(new BigInteger((long)(float.Parse(m_GrassAreaNext.profit, CultureInfo.InvariantCulture) * Mathf.Pow(4, m_UpgradeInfo.m_RebornTimes))));
                     m_PropertyName.text = "Grass Profit:";
                     UpdateText(value + "/s", next + "/s");
                     break;

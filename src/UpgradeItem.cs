@@ -99,8 +99,9 @@ namespace SydaTia.Game
             {
                 m_IsChoose = true;
                 m_ChooseButtonCircle.gameObject.SetActive(true);
-                // Scale is reset before the endless yoyo starts, so the pulse runs from 1 to 1.2
-                // and back.
+                // The earlier pulse is stopped and the scale reset before the endless yoyo starts,
+                // so one pulse runs from 1 to 1.2 and back.
+                m_Tweener.Kill(false);
                 m_ChooseButtonCircle.transform.localScale = Vector3.one;
                 m_Tweener = m_ChooseButtonCircle.transform
                     .DOScale(Vector3.one * 1.2f, 0.8f)

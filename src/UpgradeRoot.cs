@@ -63,6 +63,7 @@ namespace SydaTia.Game
         {
             TSingleton<EventSystem>.S.UnRegister((int)EventID.OnPlayerLevelUp, OnLevelUpUpdate); 
             TSingleton<EventSystem>.S.UnRegister((int)EventID.OnUpgradeRefresh, OnLevelUpUpdate);
+            m_UnlcokADBtn.onClick.RemoveAllListeners();
         }
 
         /// <summary>
@@ -92,7 +93,7 @@ namespace SydaTia.Game
             {
                 GameObject temp = Instantiate(m_UpgradePrefebs);
                 temp.transform.SetParent(m_InitContent.transform);
-                temp.name = string.Format("UpgradeAreaItem", i + 1);
+                temp.name = string.Format("UpgradeAreaItem{0}", i + 1);
 
                 temp.transform.localScale = Vector3.one;
                 // Only z is reset after reparenting. x and y keep their anchored values.

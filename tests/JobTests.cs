@@ -79,6 +79,11 @@ namespace SydaTia.Tests
             Assert.Equal("Fish", play.Text("GamingPanel/m_UpgradeName"));
             Assert.False(play.Active("GamingPanel/m_RightBtn"));
             Assert.Equal("768/s", Row(play, 3));
+
+            play.Area(1).UnLock();
+            play.Area(1).AddItemLevel(9);
+            play.Do("click m_ListView/Field1/m_ChooseButton");
+            Assert.Equal("64K", play.Text("GamingPanel/m_UpgradeText"));
         }
 
         // A column of the chosen area's property row (0 value, 1 grow time, 2 speed, 3 profit).
@@ -99,7 +104,12 @@ namespace SydaTia.Tests
 
             play.Do("click m_ListView/Field2/m_ChooseButton");
             Assert.Equal("Left <color=#FF0F0FFF><size=60>2</size></color>", play.Text("m_LockRoot/m_ADTimesText"));
-            play.Do("click m_LockRoot/m_UnlcokADBtn", "wait 0.1", "click m_LockRoot/m_UnlcokADBtn", "wait 0.1");
+            GameObject upgradeRoot = Program.Find("GamingPanel/m_UpgradeRoot").gameObject;
+            upgradeRoot.SetActive(false);
+            upgradeRoot.SetActive(true);
+            play.Do("click m_LockRoot/m_UnlcokADBtn", "wait 0.1");
+            Assert.Equal(1, play.Area(2).m_ADTimes);
+            play.Do("click m_LockRoot/m_UnlcokADBtn", "wait 0.1");
             Assert.True(play.Area(2).m_IsUnLock);
             Assert.Equal(3, play.Data.GetUnlockMainLevel());
             Assert.False(play.Active("m_UpgradeRoot/m_LockRoot"));
@@ -138,9 +148,9 @@ namespace SydaTia.Tests
 
             play.Data.AddExp(500);
             play.Do("click m_PopPage/m_AdCollectBtn");
-            Assert.Equal("1.25K", play.Text("ReDoublePanel/m_ADOfflineGlodText"));
             Assert.Equal(2, play.Data.m_Level);
             play.Do("wait 0.1");
+            Assert.Equal("1.25K", play.Text("ReDoublePanel/m_ADOfflineGlodText"));
             Assert.Equal(3, play.Data.m_Level);
             Assert.Equal("1350", play.Data.GetGoldCount().ToString());
         }
@@ -207,6 +217,10 @@ namespace SydaTia.Tests
         {
             using var play = new Play();
             TMonoSingleton<UIShowControl>.S.ShowRedoublePanel(new BigInteger(500), "Test");
+            AdsMgr.S.GetAdInterface("Reward0").isAdReady = false;
+            Assert.Contains("[Message] AD is not ready", play.Do("click ReDoublePanel/m_ADBtn", "wait 0.5"));
+            Assert.True(play.Active("UIRoot/ReDoublePanel"));
+            AdsMgr.S.GetAdInterface("Reward0").isAdReady = true;
             Assert.Contains("[Ad] Reward0 shown (ReDouble_Test)", play.Do("click ReDoublePanel/m_ADBtn"));
             play.Do("wait 0.5");
             Assert.Equal(500, play.Extra);
@@ -223,6 +237,7 @@ namespace SydaTia.Tests
             Assert.Equal(1920, play.Extra);
             Assert.False(play.Active("GamingPanel/m_BonusMoney"));
             Assert.True(play.Active("UIRoot/ReDoublePanel"));
+            play.WaitFor("GamingPanel/m_BonusMoney", 180);
         }
 
         [Fact]

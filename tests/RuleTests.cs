@@ -76,6 +76,21 @@ namespace SydaTia.Tests
             Assert.True(play.Data.GetTruckCount() < new BigInteger(1000));
             play.Do("wait 2");
             Assert.Equal("100", play.Data.GetGoldCount().ToString());
+
+            // Stock that grows while the truck loads stays in the warehouse once it is full.
+            using var growing = new Play();
+            growing.Data.AddTruckCount(60);
+            growing.Do("wait 2.5");
+            growing.Data.AddTruckCount(100);
+            growing.Do("wait 1");
+            Assert.Equal("100/100", growing.Text("m_transPort/m_transportMoneyText"));
+
+            // A sell truck upgraded while a full load waits takes no more than the stock.
+            using var upgraded = new Play();
+            upgraded.Data.AddTruckCount(120);
+            upgraded.Data.AddGoldCount(150);
+            upgraded.Do("wait 3", "click GamingPanel/m_TruckSellUpBtn", "click TrunckUpGradePanel/m_UpgradeBtn", "wait 1.5");
+            Assert.Equal("0", upgraded.Data.GetTruckCount().ToString());
         }
 
         [Fact]

@@ -57,16 +57,23 @@ namespace Qarth
         public bool isAdReady = true;
     }
 
+    // Every ad is loaded; only a test's own call marks one as not ready.
     public class AdsMgr : TSingleton<AdsMgr>
     {
+        private Dictionary<string, AdInterface> m_Ads = new Dictionary<string, AdInterface>();
+
         public AdInterface GetAdInterface(string name)
         {
-            return new AdInterface();
+            if (!m_Ads.ContainsKey(name))
+            {
+                m_Ads[name] = new AdInterface();
+            }
+            return m_Ads[name];
         }
     }
 
-    // Every ad is shown and rewarded; the result reaches the callback on a later frame, as a
-    // real ad ends after it has played.
+    // A ready ad is shown and rewarded, one that is not ready fails; the result reaches the
+    // callback on a later frame, as a real ad ends after it has played.
     public class AdDisplayer
     {
         private string m_PlacementID;
@@ -91,8 +98,9 @@ namespace Qarth
 
         public void Show(string adName)
         {
-            Console.WriteLine($"[Ad] {adName} shown ({m_PlacementID})");
-            TMonoSingleton<Timer>.S.Post2Scale(id => m_OnShowResult?.Invoke(true, true, adName), 0);
+            bool ready = AdsMgr.S.GetAdInterface(adName).isAdReady;
+            Console.WriteLine(ready ? $"[Ad] {adName} shown ({m_PlacementID})" : $"[Ad] {adName} failed ({m_PlacementID})");
+            TMonoSingleton<Timer>.S.Post2Scale(id => m_OnShowResult?.Invoke(ready, ready, adName), 0);
         }
     }
 
