@@ -105,7 +105,8 @@ namespace SydaTia.Game
                 Timer.S.Post2Scale(delegate (int V)
                 {
                     // A sell truck upgraded during the wait loads no more than the stock.
-                    currentCoinMoney = (maxContainMoney < DataClassHandler<PlayerInfo>.data.GetTruckCount()) ? maxContainMoney : DataClassHandler<PlayerInfo>.data.GetTruckCount();
+                    currentCoinMoney = DataClassHandler<PlayerInfo>.data.GetTruckCount();
+                    currentCoinMoney = (currentCoinMoney < maxContainMoney) ? currentCoinMoney : maxContainMoney;
                     DataClassHandler<PlayerInfo>.data.AddTruckCount(-currentCoinMoney);
                     UpdateTransportMoney();
                     Back();
