@@ -57,12 +57,12 @@ namespace SydaTia.Game
 
         private void OnEnable()
         {
-            TSingleton<EventSystem>.S.Register((int)EventID.OnUpgradeRefresh, UpdateMyUI);
+            TSingleton<EventSystem>.S.Register(EventID.OnUpgradeRefresh, UpdateMyUI);
         }
 
         private void OnDisable()
         {
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnUpgradeRefresh, UpdateMyUI);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, UpdateMyUI);
         }
 
         private void UpdateMyUI(int key, params object[] param)

@@ -69,15 +69,15 @@ namespace SydaTia.Game
         private void OnEnable()
         {
             m_ChooseButton.onClick.AddListener(OnUpgradeButtonClick);
-            TSingleton<EventSystem>.S.Register((int)EventID.OnChooseRefresh, UpdateMyUI);
-            TSingleton<EventSystem>.S.Register((int)EventID.OnUpgradeRefresh, OnUpgradeRefresh);
+            TSingleton<EventSystem>.S.Register(EventID.OnChooseRefresh, UpdateMyUI);
+            TSingleton<EventSystem>.S.Register(EventID.OnUpgradeRefresh, OnUpgradeRefresh);
         }
 
         private void OnDisable()
         {
             m_ChooseButton.onClick.RemoveAllListeners();
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnChooseRefresh, UpdateMyUI);
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnUpgradeRefresh, OnUpgradeRefresh);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnChooseRefresh, UpdateMyUI);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, OnUpgradeRefresh);
         }
 
         public void OnUpgradeButtonClick()

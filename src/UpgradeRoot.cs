@@ -54,15 +54,15 @@ namespace SydaTia.Game
 
         void OnEnable()
         {
-            TSingleton<EventSystem>.S.Register((int)EventID.OnPlayerLevelUp, OnLevelUpUpdate);
-            TSingleton<EventSystem>.S.Register((int)EventID.OnUpgradeRefresh, OnLevelUpUpdate);
+            TSingleton<EventSystem>.S.Register(EventID.OnPlayerLevelUp, OnLevelUpUpdate);
+            TSingleton<EventSystem>.S.Register(EventID.OnUpgradeRefresh, OnLevelUpUpdate);
             m_UnlcokADBtn.onClick.AddListener(ADUnlockLevel);
         }
 
         void OnDisable()
         {
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnPlayerLevelUp, OnLevelUpUpdate); 
-            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnUpgradeRefresh, OnLevelUpUpdate);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnPlayerLevelUp, OnLevelUpUpdate); 
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, OnLevelUpUpdate);
             m_UnlcokADBtn.onClick.RemoveAllListeners();
         }
 
@@ -114,7 +114,7 @@ namespace SydaTia.Game
 
             // One broadcast after all rows are re-initialised. It also refreshes the lock overlay
             // here and item level labels while they are enabled.
-            TSingleton<EventSystem>.S.Send((int)EventID.OnUpgradeRefresh);
+            TSingleton<EventSystem>.S.Send(EventID.OnUpgradeRefresh);
         }
 
 
