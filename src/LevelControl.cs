@@ -27,26 +27,26 @@ namespace SydaTia.Game
         {
             GameObject totalFarm = m_ResLoader.LoadSync("TotalFarmField") as GameObject;
             TMonoSingleton<GameObjectPoolMgr>.S.AddPool("TotalFarmField1" , totalFarm , 1 , 1);
-            GameObject tempTotalGenarm = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("TotalFarmField1");
+            GameObject tempTotalFarm = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("TotalFarmField1");
 
             // The local transform is reset after parenting, so the map sits exactly at
             // m_InitPosition whatever the prefab's own transform.
-            tempTotalGenarm.transform.SetParent(m_InitPosition);
-            tempTotalGenarm.transform.localPosition = Vector3.zero;
-            tempTotalGenarm.transform.localEulerAngles = Vector3.zero;
-            tempTotalGenarm.transform.localScale = Vector3.one;
+            tempTotalFarm.transform.SetParent(m_InitPosition);
+            tempTotalFarm.transform.localPosition = Vector3.zero;
+            tempTotalFarm.transform.localEulerAngles = Vector3.zero;
+            tempTotalFarm.transform.localScale = Vector3.one;
 
-            tempTotalGenarm.SetActive(true);
+            tempTotalFarm.SetActive(true);
 
-            m_totalMap = tempTotalGenarm.GetComponent<TotalMap>();
+            m_totalMap = tempTotalFarm.GetComponent<TotalMap>();
             m_totalMap.InitTotalMap();
 
-            GameObject birdBoun = m_ResLoader.LoadSync("BirdBouns") as GameObject;
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("BirdBouns", birdBoun, 1, 1);
-            GameObject tempBirdBoun = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("BirdBouns");
+            GameObject birdBonus = m_ResLoader.LoadSync("BirdBouns") as GameObject;
+            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("BirdBouns", birdBonus, 1, 1);
+            GameObject tempBirdBonus = TMonoSingleton<GameObjectPoolMgr>.S.Allocate("BirdBouns");
             // The bird is only parented here; its placement is left to TotalMap.SetBird.
-            tempBirdBoun.transform.SetParent(m_InitPosition);
-            m_totalMap.SetBird(tempBirdBoun);
+            tempBirdBonus.transform.SetParent(m_InitPosition);
+            m_totalMap.SetBird(tempBirdBonus);
         }
 
         public void UnlockNewMap()

@@ -18,7 +18,7 @@ namespace SydaTia.Game
         private GameObject m_rotateCanvas;
 
         private int m_birdBonusTimerID = -1;
-        private Vector3 m_initPostion = new Vector3(15.2325f, 9.805159f, 2.939292f);
+        private Vector3 m_initPosition = new Vector3(15.2325f, 9.805159f, 2.939292f);
 
         public void InitTotalMap()
         {
@@ -40,7 +40,7 @@ namespace SydaTia.Game
         {
             m_bird = bird; 
             bird.transform.GetComponent<BirdBonus>().SetTotalMap(this);
-            InitBirdBouns();
+            InitBirdBonus();
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Send(EventID.OnLevelUp);
         }
 
-        private void InitBirdBouns()
+        private void InitBirdBonus()
         {
             m_bird.SetActive(false);
             if (m_birdBonusTimerID != -1)
@@ -74,7 +74,7 @@ namespace SydaTia.Game
                     // The ID is cleared once the timer fires, so a later StopBird does not cancel
                     // a timer that no longer exists.
                     m_birdBonusTimerID = -1;
-                    m_bird.transform.position = m_initPostion;
+                    m_bird.transform.position = m_initPosition;
                     m_bird.SetActive(true);
                     FlyToNext(0);
                 }, RandomHelper.Range(90,120));
@@ -100,7 +100,7 @@ namespace SydaTia.Game
                 else
                 {
                     StopBird();
-                    InitBirdBouns();
+                    InitBirdBonus();
                 }
             });
         }
@@ -154,9 +154,9 @@ namespace SydaTia.Game
 
         private void GetReward()
         {
-            DataClassHandler<PlayerInfo>.data.AddGoldCount(GETBounsCount());
+            DataClassHandler<PlayerInfo>.data.AddGoldCount(GetBonusCount());
             // Each claimed bonus queues the next bird.
-            InitBirdBouns();
+            InitBirdBonus();
         }
 
         /// <summary>
@@ -165,19 +165,19 @@ namespace SydaTia.Game
         /// example, loads 500 and 300 give 50 and 30, and a profit of 40 makes min 30, so the bonus
         /// is 14400.
         /// </summary>
-        private BigInteger GETBounsCount()
+        private BigInteger GetBonusCount()
         {
             BigInteger transLimit = new BigInteger(TDTrunckTable.GetFromWholeDataBy2Index(0, DataClassHandler<PlayerInfo>.data.GetTruckLevel()-1).load)/10;
             BigInteger transSellLimit = new BigInteger(TDTrunckTable.GetFromWholeDataBy2Index(1, DataClassHandler<PlayerInfo>.data.GetSellTruckLevel() - 1).load)/10;
-            BigInteger profir = new BigInteger(TDLevelTable.GetData(DataClassHandler<PlayerInfo>.data.m_Level - 1).grassProfit);
+            BigInteger profit = new BigInteger(TDLevelTable.GetData(DataClassHandler<PlayerInfo>.data.m_Level - 1).grassProfit);
             for (int i = 0; i < DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel(); i++)
             {
-                profir += new BigInteger(TDGrassAreaTable.GetFromWholeDataBy2Index(i,
+                profit += new BigInteger(TDGrassAreaTable.GetFromWholeDataBy2Index(i,
                     TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()[i].GetItemLevel() - 1).profit);
             }
 
             BigInteger count = (transLimit < transSellLimit) ? transLimit : transSellLimit;
-            count = (count < profir) ? count : profir;
+            count = (count < profit) ? count : profit;
             return count*480;
         }
 
