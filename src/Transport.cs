@@ -15,9 +15,9 @@ namespace SydaTia.Game
         [SerializeField] private Image m_slider;
         [SerializeField] private Text m_transportMoneyText;
 
-        private Vector3 m_carInitPostion = new Vector3(-12.09f, 0.18f, 23f);
-        private float TempZ = 6f;
-        private float DesZ = -14f;
+        private Vector3 m_carInitPosition = new Vector3(-12.09f, 0.18f, 23f);
+        private float LoadZ = 6f;
+        private float SellZ = -14f;
         private Tweener m_sliderTweener;
 
         private int m_level;
@@ -55,9 +55,9 @@ namespace SydaTia.Game
         private void Go()
         {
             UpdateTransportMoney();
-            m_car.transform.localPosition = m_carInitPostion;
+            m_car.transform.localPosition = m_carInitPosition;
             m_carBag.gameObject.SetActive(false);
-            m_car.transform.DOLocalMoveZ(TempZ, (float)m_truckData.speed).SetEase(Ease.Linear).OnComplete(delegate { LoadBag(); });
+            m_car.transform.DOLocalMoveZ(LoadZ, (float)m_truckData.speed).SetEase(Ease.Linear).OnComplete(delegate { LoadBag(); });
         }
 
         private void Back()
@@ -67,7 +67,7 @@ namespace SydaTia.Game
             {
                 m_carBag.SetActive(true);
             }
-            m_car.transform.DOLocalMoveZ(DesZ, (float)m_truckData.speed).SetEase(Ease.Linear).OnComplete(delegate
+            m_car.transform.DOLocalMoveZ(SellZ, (float)m_truckData.speed).SetEase(Ease.Linear).OnComplete(delegate
             {
                 SellBag();
                 Go();
