@@ -11,7 +11,7 @@ namespace SydaTia.Game
         private float m_zeroY;
         [SerializeField]
         private float m_endY;
-        private int m_HideTimer1 = -1;
+        private int m_HideTimerId = -1;
 
 
         private void OnTriggerEnter(Collider other)
@@ -32,16 +32,16 @@ namespace SydaTia.Game
             transform.localPosition = new Vector3(transform.localPosition.x, -50f, transform.localPosition.z);
             // Cancelling the pending timer and tween makes a repeat cut restart the delay instead
             // of stacking two regrowths.
-            if (m_HideTimer1 != -1)
-                TMonoSingleton<Timer>.S.Cancel(m_HideTimer1);
+            if (m_HideTimerId != -1)
+                TMonoSingleton<Timer>.S.Cancel(m_HideTimerId);
             if (m_tweenerPos != null)
                 m_tweenerPos.Kill();
-            m_HideTimer1 = TMonoSingleton<Timer>.S.Post2Scale((int V) =>
+            m_HideTimerId = TMonoSingleton<Timer>.S.Post2Scale((int V) =>
             {
                 transform.localPosition = new Vector3(transform.localPosition.x, m_zeroY, transform.localPosition.z);
                 m_tweenerPos = transform.DOLocalMove(new Vector3(transform.localPosition.x, m_endY, transform.localPosition.z), 2.0f);
                 // Cleared so the next Hide does not cancel a timer that has already fired.
-                m_HideTimer1 = -1;
+                m_HideTimerId = -1;
             }, GetEachFarmField().GetUpgradeInfo().m_GrassGrowSpeed);
         }
 

@@ -13,7 +13,7 @@ namespace SydaTia.Game
 		[SerializeField]
 		private Button m_ADBtn;
 		private long m_OfflineTime;
-		private BigInteger m_biginteger;
+		private BigInteger m_Amount;
 
 		private string m_DoubleName;
 
@@ -31,8 +31,8 @@ namespace SydaTia.Game
 			{
 				// args[0] must be a BigInteger or the cast throws; the same amount is shown and
 				// later granted as gold.
-				m_biginteger = (BigInteger)args[0];
-				m_ADOfflineGlodText.text = StringHelper.FormatBigMoney(m_biginteger);
+				m_Amount = (BigInteger)args[0];
+				m_ADOfflineGlodText.text = StringHelper.FormatBigMoney(m_Amount);
 			}
 			if (args.Length > 1)
 			{
@@ -62,7 +62,7 @@ namespace SydaTia.Game
 				// right away without waiting for it.
 				TSingleton<ADShowControl>.S.ShowIncentiveAD(() =>
 				{
-					DataClassHandler<PlayerInfo>.data.AddGoldCount(m_biginteger);					
+					DataClassHandler<PlayerInfo>.data.AddGoldCount(m_Amount);					
 					TMonoSingleton<AudioMgr>.S.PlaySoundShoot("RebornBtn");
 
 				}, "ReDouble_" + m_DoubleName, null, "Reward0");
