@@ -79,8 +79,8 @@ namespace SydaTia.Game
         bool isshowleveluppage;
         BigInteger m_BonusCount;
         List<UpgradeItem> m_UpgradeItemList;
-        Tweener m_BonusMoneyTweenr;
-        Tweener m_BonusMoneyColorTweenr;
+        Tweener m_BonusMoneyTweener;
+        Tweener m_BonusMoneyColorTweener;
         int m_BonusMoneyid;
         int m_BonusLoopid;
         bool m_BonusMoneyIsChangeColor;
@@ -93,7 +93,7 @@ namespace SydaTia.Game
             UpdateMyProgressBar(DataClassHandler<PlayerInfo>.data.GetExpProgress(),true);
             m_BonusCrazytime.gameObject.SetActive(false);
             m_BonusMoney.gameObject.SetActive(false);
-            UpgadeAudio();
+            UpdateAudioSprite();
             // OnMoneyRefresh has two handlers here. BeforDestroy must unregister both with the
             // same delegates, or they stay in the event system after the panel is gone.
             TSingleton<EventSystem>.S.Register(EventID.OnMoneyRefresh, UpdateMyUI);
@@ -102,7 +102,7 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Register(EventID.OnMoneyRefresh, OnMoneyRefresh);
             m_LevelUpBtn.onClick.AddListener(OnLevelUpBtnClick);
             m_TruckBtn.onClick.AddListener(OnTruckBtnClick);
-            m_TruckSellUpBtn.onClick.AddListener(ONtruckSellBtnClick);
+            m_TruckSellUpBtn.onClick.AddListener(OnTruckSellBtnClick);
             m_UpgradeGarssBtn.onClick.AddListener(OnUpgradeGrassClick);
             m_RebornBtn.onClick.AddListener(OnRebornBtnClick);
             m_UpgradeGarssBtnAD.onClick.AddListener(OnADUpgradeBtnClick);
@@ -368,7 +368,7 @@ namespace SydaTia.Game
             int value = TMonoSingleton<AudioMgr>.S.PlaySoundShoot("Open");
             TMonoSingleton<AudioMgr>.S.SetVolume(value,0.7f);
         }
-        void ONtruckSellBtnClick()
+        void OnTruckSellBtnClick()
         {
             TMonoSingleton<UIShowControl>.S.OpenTrunckSellUpGradePanel();
             int value = TMonoSingleton<AudioMgr>.S.PlaySoundShoot("Open");
@@ -491,9 +491,9 @@ namespace SydaTia.Game
         {
             TMonoSingleton<AudioMgr>.S.PlaySoundShoot("LevelUp");
             TMonoSingleton<AudioMgr>.S.isSoundEnable = !TMonoSingleton<AudioMgr>.S.isSoundEnable;
-            UpgadeAudio();
+            UpdateAudioSprite();
         }
-        void UpgadeAudio()
+        void UpdateAudioSprite()
         {
             if (TMonoSingleton<AudioMgr>.S.isSoundEnable)
             {
@@ -527,7 +527,7 @@ namespace SydaTia.Game
                 // The flag lets the fade tween start only once per countdown.
                 if(times <= 8 && !m_BonusMoneyIsChangeColor)
                 {
-                    m_BonusMoneyColorTweenr = m_BonusMoney.image.DOFade(0.3f,1f).SetLoops(-1,LoopType.Yoyo);
+                    m_BonusMoneyColorTweener = m_BonusMoney.image.DOFade(0.3f,1f).SetLoops(-1,LoopType.Yoyo);
                     Debug.Log("变色开始");
                     m_BonusMoneyIsChangeColor = true;
                 }
@@ -541,15 +541,15 @@ namespace SydaTia.Game
         void ShowBonusMoney()
         {
             m_BonusMoney.gameObject.SetActive(true);
-          // The bonus is 480 times the value from CheckOfflineRewad; if that returns 100, the
+          // The bonus is 480 times the value from CheckOfflineReward; if that returns 100, the
           // button offers 48000 coins.
-          m_BonusCount = TMonoSingleton<UIShowControl>.S.CheckOfflineRewad() * 480;
+          m_BonusCount = TMonoSingleton<UIShowControl>.S.CheckOfflineReward() * 480;
             m_BonusText.text = "+ " + StringHelper.FormatBigMoney(m_BonusCount);
          
         }
         void HideBonusMoney()
         {
-            m_BonusMoneyColorTweenr.Kill(false);
+            m_BonusMoneyColorTweener.Kill(false);
             m_BonusMoney.transform.localScale = Vector3.one;
             m_BonusMoney.gameObject.SetActive(false);
             // Cancels the repeating countdown, so a claimed bonus stops ticking.

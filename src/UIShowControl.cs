@@ -25,7 +25,7 @@ namespace SydaTia.Game
 
         // Gold per second: the smallest of truck load / 10, sell-truck load / 10 and the total profit
         // (the level's grassProfit plus each unlocked area's profit at its current level row).
-        public BigInteger CheckOfflineRewad()
+        public BigInteger CheckOfflineReward()
         {
             PlayerInfo player = DataClassHandler<PlayerInfo>.data;
             BigInteger loadLimit = new BigInteger(TDTrunckTable.GetFromWholeDataBy2Index(0, player.GetTruckLevel() - 1).load) / 10;
