@@ -122,7 +122,7 @@ namespace SydaTia.Game {
         public void StartGame()
         {
             TSingleton<UpgradeHandlerMgr>.S.InitAllHandler();
-            PlayerInfoMgr playerInfoMgr = new PlayerInfoMgr();
+            new PlayerInfoMgr();
             TSingleton<PurchaseModule>.S.Init();
         }
 

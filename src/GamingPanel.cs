@@ -293,13 +293,11 @@ namespace SydaTia.Game
       
         void OnExpAddRefresh(int key, params object[] param)
         {
-            float value = 0;
             if (param.Length > 0)
             {
                 // The first parameter must be a boxed float; a boxed double or int throws an
                 // InvalidCastException on this unboxing cast.
-                value = (float)param[0];
-                UpdateMyProgressBar(value);
+                UpdateMyProgressBar((float)param[0]);
             }
             m_LevelText.text = DataClassHandler<PlayerInfo>.data.m_Level.ToString();
             if (DataClassHandler<PlayerInfo>.data.GetExpProgress() >= 1.0f)
@@ -460,7 +458,7 @@ namespace SydaTia.Game
                 m_ExpRoot.transform.localScale = Vector3.one;
                 m_levelBtnTween = m_ExpRoot.transform.DOScale(Vector3.one * 1.1f, 0.6f).SetLoops(-1,LoopType.Yoyo);
                 m_ExpBG.color = new Color(1,1,1,0);
-                m_levelBtnTween2 = m_ExpBG.DOColor(new Color(1, 1, 1, 1), 0.6f).SetLoops(-1, LoopType.Yoyo);
+                m_levelBtnTween2 = m_ExpBG.DOColor(Color.white, 0.6f).SetLoops(-1, LoopType.Yoyo);
                 m_LevelUpBtn.gameObject.SetActive(true);
 
 
