@@ -84,7 +84,7 @@ namespace SydaTia.Game
         {
             if (maxContainMoney - currentCoinMoney > DataClassHandler<PlayerInfo>.data.GetTruckCount())
             {
-                UpdateTruckSlider(System.Single.Parse((DataClassHandler<PlayerInfo>.data.GetTruckCount() / 
+                UpdateTruckSlider(float.Parse((DataClassHandler<PlayerInfo>.data.GetTruckCount() / 
                     new BigInteger(m_truckData.load)).ToString()));
                 Timer.S.Post2Scale(delegate (int V)
                 {
@@ -96,12 +96,12 @@ namespace SydaTia.Game
                     UpdateTransportMoney();
                     Back();
                 },
-                System.Single.Parse((DataClassHandler<PlayerInfo>.data.GetTruckCount() / 
+                float.Parse((DataClassHandler<PlayerInfo>.data.GetTruckCount() / 
                     new BigInteger(m_truckData.load)).ToString()));
             }
             else
             {
-                UpdateTruckSlider(System.Single.Parse(((maxContainMoney - currentCoinMoney)/new BigInteger(m_truckData.load)).ToString()));
+                UpdateTruckSlider(float.Parse(((maxContainMoney - currentCoinMoney)/new BigInteger(m_truckData.load)).ToString()));
                 Timer.S.Post2Scale(delegate (int V)
                 {
                     // A sell truck upgraded during the wait loads no more than the stock.
@@ -111,7 +111,7 @@ namespace SydaTia.Game
                     UpdateTransportMoney();
                     Back();
                 },
-                System.Single.Parse(((maxContainMoney - currentCoinMoney) / new BigInteger(m_truckData.load)).ToString()));
+                float.Parse(((maxContainMoney - currentCoinMoney) / new BigInteger(m_truckData.load)).ToString()));
             }
         }
 
