@@ -10,7 +10,7 @@ using Xunit;
 namespace SydaTia.Tests
 {
     /// <summary>
-    /// One short test a job of shared/design.md, through the host example's start and commands.
+    /// One short test for each thing the game does, through the host example's start and commands.
     /// </summary>
     public class JobTests
     {
